@@ -1,0 +1,34 @@
+using System;
+
+namespace MMORPGEngine
+{
+    public class LaunchParameters
+    {
+        public static string GetLaunchParameter(string sParameter, string sText)
+        {
+                if (sText.ToLower().IndexOf(sParameter.ToLower() + "=") > -1)
+                {
+                       int PositionVariableName = sText.ToLower().IndexOf("-" + sParameter.ToLower());
+                       if (PositionVariableName > -1)
+                       {
+                            int  PositionSubStringStart = sText.IndexOf('=', PositionVariableName) + 1;
+                            int PositionSubStringLenght = sText.IndexOf('"',  PositionSubStringStart + 1) - PositionSubStringStart;
+                            string strNewText = sText.Substring(PositionSubStringStart, PositionSubStringLenght);
+
+                            Console.WriteLine(strNewText);
+                                                
+                            if (strNewText.CompareTo("") == 0)
+                            {
+                                PositionSubStringStart = sText.IndexOf('=', PositionVariableName) + 1;
+                                PositionSubStringLenght = sText.IndexOf(' ', PositionSubStringStart + 1) - sText.IndexOf('=', PositionVariableName) - 1;
+                            }
+
+                            return sText.Substring(PositionSubStringStart, PositionSubStringLenght);
+                        }
+                }
+                return "";
+        }
+
+    }
+     
+}
