@@ -152,6 +152,7 @@ namespace MMORPGEngine
         {
             graphics  = new GraphicsDeviceManager(this);
             content   = new ContentManager(Services);
+            graphics.DeviceReset += (sender, e) => LoadGraphicsContent(false);   // XNA 2.0: jeder Device-Reset läd die Grafikinhalte neu
 
             oldState  = Keyboard.GetState();
             oldMouseState = Mouse.GetState();
@@ -232,25 +233,33 @@ namespace MMORPGEngine
                 LaunchParameter = LaunchParameter + CommandArgsValue[count] + " ";
             }
 
-            string DeclaringName = LaunchParameters.GetLaunchParameter(
+            string DeclaringName = MMORPGEngine.LaunchParameters.GetLaunchParameter(
                 "name",
                 LaunchParameter);
 
-            string DeclaringPass = LaunchParameters.GetLaunchParameter(
+            string DeclaringPass = MMORPGEngine.LaunchParameters.GetLaunchParameter(
                 "pass",
                 LaunchParameter);
 
-            if (LaunchParameters.GetLaunchParameter("fullscreen", LaunchParameter) == "1")
+            if (MMORPGEngine.LaunchParameters.GetLaunchParameter("fullscreen", LaunchParameter) == "1")
             {
                 graphics.ToggleFullScreen();
             }
 
-            string ScreenResolutionText = LaunchParameters.GetLaunchParameter("resolution", LaunchParameter).Trim();
+            string ScreenResolutionText = MMORPGEngine.LaunchParameters.GetLaunchParameter("resolution", LaunchParameter).Trim();
 
             graphics = ScreenResolution.ToggleScreenResolution(ScreenResolutionText, graphics);
         }
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
+        {
+            LoadGraphicsContent(true);
+        }
+        protected override void UnloadContent()
+        {
+            UnloadGraphicsContent(true);
+        }
+        protected void LoadGraphicsContent(bool loadAllContent)
         {
             if (loadAllContent) // Wenn alle Inhalte geladen werden sollen, werden Modelle, Texturen und Schriften über den Content-Manager geladen
             {
@@ -277,7 +286,7 @@ namespace MMORPGEngine
             ChatBoxPosition                          = new Vector2(20, ScreenHeight-150);
             
         }
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected void UnloadGraphicsContent(bool unloadAllContent)
         {
             if (unloadAllContent)           //Wenn alle Inhalte entladen werden sollen, wird der Content-Manager entladen
             {
@@ -640,7 +649,7 @@ namespace MMORPGEngine
         //--- ChatBox Background
             if (ChatBoxOn == true)
             {
-                ChatBoxBGSprite.Begin(SpriteBlendMode.AlphaBlend);
+                ChatBoxBGSprite.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
                 ChatBoxBGSprite.Draw(ChatBoxBG, ChatBoxPosition, Color.White);
                 ChatBoxBGSprite.End();
             }
@@ -665,9 +674,8 @@ namespace MMORPGEngine
 
             Sprite.End();
 
-            graphics.GraphicsDevice.RenderState.DepthBufferEnable             = true;
-            graphics.GraphicsDevice.RenderState.AlphaBlendEnable      = false;
-            graphics.GraphicsDevice.RenderState.AlphaTestEnable       = false;
+            graphics.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+            graphics.GraphicsDevice.BlendState        = BlendState.Opaque;
 
             base.Draw(gameTime);
         }

@@ -3,7 +3,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using System.Windows.Forms;
 
 #endregion
 
@@ -97,15 +96,15 @@ namespace MMORPGEngine
                 ModelMesh meshPart = m.Meshes[meshCount];
                 Matrix meshTransform = transform;
 
-                verts = new MMORPGEngine.Intersection.VertexPositionNormal[meshPart.VertexBuffer.SizeInBytes /
-                    meshPart.MeshParts[0].VertexStride];
-                meshPart.VertexBuffer.GetData<MMORPGEngine.Intersection.VertexPositionNormal>(verts);
+                verts = new MMORPGEngine.Intersection.VertexPositionNormal[meshPart.MeshParts[0].VertexBuffer.VertexCount];
+                meshPart.MeshParts[0].VertexBuffer.GetData<MMORPGEngine.Intersection.VertexPositionNormal>(0, verts, 0, verts.Length,
+                    meshPart.MeshParts[0].VertexBuffer.VertexDeclaration.VertexStride);
 
                 //Test agains tri lists only right now
-                if (meshPart.IndexBuffer.IndexElementSize == IndexElementSize.SixteenBits)
+                if (meshPart.MeshParts[0].IndexBuffer.IndexElementSize == IndexElementSize.SixteenBits)
                 {
-                    short[] index = new short[meshPart.IndexBuffer.SizeInBytes / sizeof(short)];
-                    meshPart.IndexBuffer.GetData<short>(index);
+                    short[] index = new short[meshPart.MeshParts[0].IndexBuffer.IndexCount];
+                    meshPart.MeshParts[0].IndexBuffer.GetData<short>(index);
 
                     for (int count = 0; count < index.Length; count += 3)
                     {
@@ -125,10 +124,10 @@ namespace MMORPGEngine
                         }
                     }
                 }
-                else if (meshPart.IndexBuffer.IndexElementSize == IndexElementSize.ThirtyTwoBits)
+                else if (meshPart.MeshParts[0].IndexBuffer.IndexElementSize == IndexElementSize.ThirtyTwoBits)
                 {
-                    int[] index = new int[meshPart.IndexBuffer.SizeInBytes / sizeof(int)];
-                    meshPart.IndexBuffer.GetData<int>(index);
+                    int[] index = new int[meshPart.MeshParts[0].IndexBuffer.IndexCount];
+                    meshPart.MeshParts[0].IndexBuffer.GetData<int>(index);
 
                     for (int count = 0; count < index.Length; count += 3)
                     {
