@@ -187,7 +187,7 @@ namespace MMORPGEngine
             device                                   = graphics.GraphicsDevice;
 
         //--- Englisch/Deutsch
-            LangFileContent                          = new StreamReader("Languages\\" + Language + ".xml");
+            LangFileContent                          = new StreamReader("Languages/" + Language + ".xml");
 
             while ((LangFileContentLine = LangFileContent.ReadLine()) != null)
             {
@@ -291,6 +291,7 @@ namespace MMORPGEngine
             if (unloadAllContent)           //Wenn alle Inhalte entladen werden sollen, wird der Content-Manager entladen
             {
                 content.Unload();
+                Sound.Shutdown();
             }
         }
         protected override void Update(GameTime gameTime)
