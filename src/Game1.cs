@@ -612,13 +612,13 @@ namespace MMORPGEngine
         {
             if (Networking.ChatMsgPrivCheck(Nachricht))
             {
-                ChatBoxContent = System.Text.RegularExpressions.Regex.Replace(ChatBoxContent, "/w", "msg priv");
+                Nachricht = System.Text.RegularExpressions.Regex.Replace(Nachricht, "/w", "msg priv");
             }
             else
             {
-                ChatBoxContent = "msg chat " + ChatBoxContent;
+                Nachricht = "msg chat " + Nachricht;
             }
-            Byte[] PlayerPositionBuffer = Encoding.ASCII.GetBytes(ChatBoxContent);
+            Byte[] PlayerPositionBuffer = Encoding.ASCII.GetBytes(Nachricht);
             
                 try
                 {

@@ -1,4 +1,9 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -8,31 +13,76 @@ using Xunit;
 
 namespace MMORPGEngine.Tests
 {
-    //--- Ein Game1 für alle Tests, wie in Program (MonoGame schließt OpenAL mit Game.Dispose)
+    //--- Ein Game1 für alle Tests, wie in Program (MonoGame schließt OpenAL mit Game.Dispose),
+    //--- verbunden mit einem TcpListener des Tests über serverconnect.cfg
     public class SpielFixture : IDisposable
     {
-        public Game1 Spiel;
+        public Game1         Spiel;
+        public TcpListener   Server      = new TcpListener(IPAddress.Loopback, 0);
+        public NetworkStream Verbindung;
 
         public SpielFixture()
         {
-            Spiel = new Game1();
-            Spiel.RunOneFrame();
+            Server.Start();
+            string Config = File.ReadAllText("serverconnect.cfg");
+            File.WriteAllText("serverconnect.cfg", "127.0.0.1\n" + ((IPEndPoint)Server.LocalEndpoint).Port + "\n");
+            try
+            {
+                Spiel = new Game1();
+                Spiel.RunOneFrame();
+            }
+            finally
+            {
+                File.WriteAllText("serverconnect.cfg", Config);
+            }
+            Verbindung             = Server.AcceptTcpClient().GetStream();
+            Verbindung.ReadTimeout = 5000;
         }
 
         public void Dispose()
         {
             Spiel.Dispose();
+            Server.Stop();
         }
     }
 
     //--- Alles, was ein Fenster, Content oder Sound braucht (unter xvfb-run, ALSOFT_DRIVERS=null)
     public class SpielTests : IClassFixture<SpielFixture>
     {
-        Game1 Spiel;
+        Game1         Spiel;
+        NetworkStream Verbindung;
 
         public SpielTests(SpielFixture Fixture)
         {
-            Spiel = Fixture.Spiel;
+            Spiel      = Fixture.Spiel;
+            Verbindung = Fixture.Verbindung;
+        }
+
+        [Fact]
+        public void ServerBekommtHashBewegungUndChat()
+        {
+            byte[] Hash = new byte[16];
+            Verbindung.ReadExactly(Hash);
+            Assert.Equal(MD5.HashData(Encoding.UTF8.GetBytes("<password>")), Hash);
+            LiesBis("move ");
+
+            Spiel.SendPlayerMessage("hallo");
+            LiesBis("msg chat hallo");
+            Spiel.SendPlayerMessage("/w Hans hallo");
+            LiesBis("msg priv Hans hallo");
+        }
+
+        //--- Liest, bis der Text angekommen ist (sonst Zeitüberschreitung)
+        void LiesBis(string Erwartet)
+        {
+            string Empfangen = "";
+            byte[] Puffer    = new byte[256];
+            while (!Empfangen.Contains(Erwartet))
+            {
+                int Anzahl = Verbindung.Read(Puffer, 0, Puffer.Length);
+                Assert.True(Anzahl > 0, "Verbindung geschlossen, erwartet: " + Erwartet);
+                Empfangen += Encoding.ASCII.GetString(Puffer, 0, Anzahl);
+            }
         }
 
         [Fact]
