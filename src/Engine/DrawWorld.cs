@@ -13,6 +13,10 @@ namespace MMORPGEngine
                                      Vector3              DrawKameraPosition, 
                                      Vector3              DrawKameraLookAt)
         {
+        //Knochen-Transformationen des Models, jedes Mesh hängt an seinem Knochen
+            Matrix[] bones = new Matrix[DrawModel.Bones.Count];
+            DrawModel.CopyAbsoluteBoneTransformsTo(bones);
+
         //Schleife die über das Model geht
             foreach (var mesh in DrawModel.Meshes)                              
             {
@@ -21,7 +25,7 @@ namespace MMORPGEngine
                     
                     effect.EnableDefaultLighting();
 
-                    effect.World = Matrix.CreateRotationY(DrawModelDrehung) * 
+                    effect.World = bones[mesh.ParentBone.Index] * Matrix.CreateRotationY(DrawModelDrehung) * 
                                                Matrix.CreateTranslation(DrawPosition);
 
                     effect.View = Matrix.CreateLookAt
@@ -34,7 +38,7 @@ namespace MMORPGEngine
                     effect.Projection = Matrix.CreatePerspectiveFieldOfView
                        (
                         MathHelper.ToRadians(45),    //field of view
-                        4.0f/3.0f,          //Aspect Ratio. 1.333=4/3
+                        effect.GraphicsDevice.Viewport.AspectRatio,          //Aspect Ratio der Auflösung, z.B. 1.333=4/3
                         1.0f,                 //NearPlaneDistance
                         10000.0f               //FarPlaneDistance
                        );

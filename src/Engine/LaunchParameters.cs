@@ -12,7 +12,9 @@ namespace MMORPGEngine
                        if (PositionVariableName > -1)
                        {
                             int  PositionSubStringStart = sText.IndexOf('=', PositionVariableName) + 1;
-                            int PositionSubStringLenght = sText.IndexOf('"',  PositionSubStringStart + 1) - PositionSubStringStart;
+                            bool WertInAnfuehrungszeichen = sText.IndexOf('"', PositionSubStringStart) == PositionSubStringStart;
+                            PositionSubStringStart += WertInAnfuehrungszeichen ? 1 : 0;      // hinter das öffnende "
+                            int PositionSubStringLenght = WertInAnfuehrungszeichen ? sText.IndexOf('"',  PositionSubStringStart) - PositionSubStringStart : 0;
                             string strNewText = sText.Substring(PositionSubStringStart, PositionSubStringLenght);
 
                             Console.WriteLine(strNewText);
@@ -20,7 +22,7 @@ namespace MMORPGEngine
                             if (strNewText.CompareTo("") == 0)
                             {
                                 PositionSubStringStart = sText.IndexOf('=', PositionVariableName) + 1;
-                                PositionSubStringLenght = sText.IndexOf(' ', PositionSubStringStart + 1) - sText.IndexOf('=', PositionVariableName) - 1;
+                                PositionSubStringLenght = (sText + " ").IndexOf(' ', PositionSubStringStart + 1) - sText.IndexOf('=', PositionVariableName) - 1;
                             }
 
                             return sText.Substring(PositionSubStringStart, PositionSubStringLenght);

@@ -112,6 +112,12 @@ namespace MMORPGEngine.Tests
             Assert.Equal(1280, graphics.GraphicsDevice.PresentationParameters.BackBufferWidth);
             Assert.Equal(800,  graphics.GraphicsDevice.PresentationParameters.BackBufferHeight);
 
+            // Die Projektion folgt dem Seitenverhältnis der Auflösung (1280x800 = 1,6)
+            Model Boden = new ContentManager(Spiel.Services).Load<Model>("Content/Models/Boden");
+            DrawWorld.DrawModel(Boden, Vector3.Zero, 0, new Vector3(0, 100, 400), Vector3.Zero);
+            Matrix Projektion = ((BasicEffect)Boden.Meshes[0].Effects[0]).Projection;
+            Assert.Equal(1.6f, Projektion.M22 / Projektion.M11, 3);
+
             ScreenResolution.ToggleScreenResolution("640x480", graphics);
             Assert.Equal(800,  graphics.GraphicsDevice.PresentationParameters.BackBufferWidth);
             Assert.Equal(600,  graphics.GraphicsDevice.PresentationParameters.BackBufferHeight);
@@ -130,6 +136,12 @@ namespace MMORPGEngine.Tests
 
             Assert.False(Intersection.SelectPolyFromModel(Boden, Position, new Ray(new Vector3(5000, 100, 0), Vector3.Down), out meshIndex, out polyIndex));
             Assert.Equal(-1, meshIndex);
+
+            // Der Knochen des Meshes verschiebt den Boden um 1500 in x: Strahl und Zeichnen folgen ihm
+            Boden.Meshes[0].ParentBone.Transform = Matrix.CreateTranslation(1500, 0, 0);
+            Assert.True(Intersection.SelectPolyFromModel(Boden, Position, new Ray(new Vector3(1500, 100, 0), Vector3.Down), out meshIndex, out polyIndex));
+            DrawWorld.DrawModel(Boden, Vector3.Zero, 0, new Vector3(0, 100, 400), Vector3.Zero);
+            Assert.Equal(1500, ((BasicEffect)Boden.Meshes[0].Effects[0]).World.Translation.X);
         }
     }
 }

@@ -94,7 +94,8 @@ namespace MMORPGEngine
             {
                 MMORPGEngine.Intersection.VertexPositionNormal[] verts;
                 ModelMesh meshPart = m.Meshes[meshCount];
-                Matrix meshTransform = transform;
+                Matrix meshTransform = Matrix.Invert(bones[meshPart.ParentBone.Index]);
+                Ray meshRay = new Ray(Vector3.Transform(clickRay.Position, meshTransform), Vector3.TransformNormal(clickRay.Direction, meshTransform));   // Strahl im Raum des Meshes
 
                 verts = new MMORPGEngine.Intersection.VertexPositionNormal[meshPart.MeshParts[0].VertexBuffer.VertexCount];
                 meshPart.MeshParts[0].VertexBuffer.GetData<MMORPGEngine.Intersection.VertexPositionNormal>(0, verts, 0, verts.Length,
@@ -109,7 +110,7 @@ namespace MMORPGEngine
                     for (int count = 0; count < index.Length; count += 3)
                     {
                         float dist;
-                        if (MMORPGEngine.Intersection.RayTriangleIntersect(clickRay,
+                        if (MMORPGEngine.Intersection.RayTriangleIntersect(meshRay,
                                 verts[index[count]].Position,
                                 verts[index[count + 1]].Position,
                                 verts[index[count + 2]].Position,
@@ -132,7 +133,7 @@ namespace MMORPGEngine
                     for (int count = 0; count < index.Length; count += 3)
                     {
                         float dist;
-                        if (MMORPGEngine.Intersection.RayTriangleIntersect(clickRay,
+                        if (MMORPGEngine.Intersection.RayTriangleIntersect(meshRay,
                                 verts[index[count]].Position,
                                 verts[index[count + 1]].Position,
                                 verts[index[count + 2]].Position,
