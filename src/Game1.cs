@@ -103,7 +103,7 @@ namespace MMORPGEngine
         float ZoomFactor                      =   0,
               ZoomSpeed                       = 0.5f;
         float PlayerDrehung                   =   0,
-              PlayerDrehungInGrad             =   0;
+              PlayerDrehungInRad              =   0;
         float PlayerMoveForward               =   0,
               PlayerMoveSide                  =   0;
         float JumpStart                       =  -2,
@@ -200,7 +200,7 @@ namespace MMORPGEngine
             string TestPasswort                      = "<password>";
             var md5                                  = new System.Security.Cryptography.MD5CryptoServiceProvider();
             var bytes                                = System.Text.Encoding.Default.GetBytes(TestPasswort);
-            var bytes2                               = md5.ComputeHash(bytes);
+            var PasswortHash                         = md5.ComputeHash(bytes);
 
             ServerIPContent    = new StreamReader("serverconnect.cfg");  //Liest die cfg/Config file aus
 
@@ -216,7 +216,7 @@ namespace MMORPGEngine
             {
                 try
                 {
-                    this.inOut.Write(bytes2, 0, bytes2.Length);         //Schreibt das gehashte Passwort an den Server
+                    this.inOut.Write(PasswortHash, 0, PasswortHash.Length);      //Schreibt das gehashte Passwort an den Server
                 }
                 catch
                 {
@@ -233,11 +233,11 @@ namespace MMORPGEngine
                 LaunchParameter = LaunchParameter + CommandArgsValue[count] + " ";
             }
 
-            string DeclaringName = MMORPGEngine.LaunchParameters.GetLaunchParameter(
+            string PlayerName = MMORPGEngine.LaunchParameters.GetLaunchParameter(
                 "name",
                 LaunchParameter);
 
-            string DeclaringPass = MMORPGEngine.LaunchParameters.GetLaunchParameter(
+            string PlayerPass = MMORPGEngine.LaunchParameters.GetLaunchParameter(
                 "pass",
                 LaunchParameter);
 
@@ -472,7 +472,7 @@ namespace MMORPGEngine
                     KameraHoeheAenderung -= (KeyMouseState.Y - oldMouseState.Y) * 0.5f * KameraEntfernung / 400;
                 }
             
-            PlayerDrehungInGrad = (PlayerDrehung+90) * 3.14f / 180;
+            PlayerDrehungInRad = (PlayerDrehung+90) * 3.14f / 180;
             if (ChatBoxOn == false)
             {
                 if (KeyState.IsKeyDown(Keys.S))
@@ -618,11 +618,11 @@ namespace MMORPGEngine
             {
                 Nachricht = "msg chat " + Nachricht;
             }
-            Byte[] PlayerPositionBuffer = Encoding.ASCII.GetBytes(Nachricht);
+            Byte[] NachrichtBuffer = Encoding.ASCII.GetBytes(Nachricht);
             
                 try
                 {
-                    this.inOut.Write(PlayerPositionBuffer, 0, PlayerPositionBuffer.Length);
+                    this.inOut.Write(NachrichtBuffer, 0, NachrichtBuffer.Length);
                     this.ServerChatLog += "Nachricht gesendet. \r\n";
                 }
                 catch
@@ -641,7 +641,7 @@ namespace MMORPGEngine
 
             if (KameraEntfernung > 20)
             {
-                DrawWorld.DrawModel(ModelFigur, modelPosition, PlayerDrehungInGrad, cameraPosition, KameraLookAt);
+                DrawWorld.DrawModel(ModelFigur, modelPosition, PlayerDrehungInRad, cameraPosition, KameraLookAt);
             }
             
             
@@ -669,7 +669,7 @@ namespace MMORPGEngine
             Sprite.DrawString(Arial, "Stringlaenge: " + Arial.MeasureString(ChatBoxContent).X.ToString(), new Vector2(20, 200), Color.Black);
 
         //--- Verbundene SErver anzeigen
-            Sprite.DrawString(Arial, "Server: " + this.ServerIPListe[0].ToString() + ":" + this.ServerIPListe[1].ToString(), new Vector2(20, 280), Color.Black);
+            Sprite.DrawString(Arial, "Server: " + this.ServerIPListe[0] + ":" + this.ServerIPListe[1], new Vector2(20, 280), Color.Black);
             Sprite.DrawString(Arial, "Status:", new Vector2(20, 300), Color.Black);
             Sprite.DrawString(Arial, this.ServerChatLog, new Vector2(20, 315), Color.Black);
 
