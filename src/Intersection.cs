@@ -92,25 +92,25 @@ namespace MMORPGEngine
 
             for (int meshCount = 0; meshCount < m.Meshes.Count; meshCount++)
             {
-                MMORPGEngine.Intersection.VertexPositionNormal[] verts;
-                ModelMesh meshPart = m.Meshes[meshCount];
-                Matrix meshTransform = Matrix.Invert(bones[meshPart.ParentBone.Index]);
+                VertexPositionNormal[] verts;
+                ModelMesh mesh = m.Meshes[meshCount];
+                Matrix meshTransform = Matrix.Invert(bones[mesh.ParentBone.Index]);
                 Ray meshRay = new Ray(Vector3.Transform(clickRay.Position, meshTransform), Vector3.TransformNormal(clickRay.Direction, meshTransform));   // Strahl im Raum des Meshes
 
-                verts = new MMORPGEngine.Intersection.VertexPositionNormal[meshPart.MeshParts[0].VertexBuffer.VertexCount];
-                meshPart.MeshParts[0].VertexBuffer.GetData<MMORPGEngine.Intersection.VertexPositionNormal>(0, verts, 0, verts.Length,
-                    meshPart.MeshParts[0].VertexBuffer.VertexDeclaration.VertexStride);
+                verts = new VertexPositionNormal[mesh.MeshParts[0].VertexBuffer.VertexCount];
+                mesh.MeshParts[0].VertexBuffer.GetData<VertexPositionNormal>(0, verts, 0, verts.Length,
+                    mesh.MeshParts[0].VertexBuffer.VertexDeclaration.VertexStride);
 
                 //Test agains tri lists only right now
-                if (meshPart.MeshParts[0].IndexBuffer.IndexElementSize == IndexElementSize.SixteenBits)
+                if (mesh.MeshParts[0].IndexBuffer.IndexElementSize == IndexElementSize.SixteenBits)
                 {
-                    short[] index = new short[meshPart.MeshParts[0].IndexBuffer.IndexCount];
-                    meshPart.MeshParts[0].IndexBuffer.GetData<short>(index);
+                    short[] index = new short[mesh.MeshParts[0].IndexBuffer.IndexCount];
+                    mesh.MeshParts[0].IndexBuffer.GetData<short>(index);
 
                     for (int count = 0; count < index.Length; count += 3)
                     {
                         float dist;
-                        if (MMORPGEngine.Intersection.RayTriangleIntersect(meshRay,
+                        if (RayTriangleIntersect(meshRay,
                                 verts[index[count]].Position,
                                 verts[index[count + 1]].Position,
                                 verts[index[count + 2]].Position,
@@ -125,15 +125,15 @@ namespace MMORPGEngine
                         }
                     }
                 }
-                else if (meshPart.MeshParts[0].IndexBuffer.IndexElementSize == IndexElementSize.ThirtyTwoBits)
+                else if (mesh.MeshParts[0].IndexBuffer.IndexElementSize == IndexElementSize.ThirtyTwoBits)
                 {
-                    int[] index = new int[meshPart.MeshParts[0].IndexBuffer.IndexCount];
-                    meshPart.MeshParts[0].IndexBuffer.GetData<int>(index);
+                    int[] index = new int[mesh.MeshParts[0].IndexBuffer.IndexCount];
+                    mesh.MeshParts[0].IndexBuffer.GetData<int>(index);
 
                     for (int count = 0; count < index.Length; count += 3)
                     {
                         float dist;
-                        if (MMORPGEngine.Intersection.RayTriangleIntersect(meshRay,
+                        if (RayTriangleIntersect(meshRay,
                                 verts[index[count]].Position,
                                 verts[index[count + 1]].Position,
                                 verts[index[count + 2]].Position,
